@@ -100,7 +100,7 @@ namespace App
         {
             // The selection starts from the job's current action each time the page loads.
             ConversionJob f = ((WizardForm)this.Parent).Job;
-            Action = f.Action;
+            Action = f.ErrorHandling;
         }
 
         protected override void Dispose(bool disposing)

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using CipherLab.Data.ConverterLib;
 using Converter.Properties;
 
 namespace App
@@ -61,7 +62,7 @@ namespace App
 				string text2 = text;
 				ConvertTable table = job.Tables[i];
 				text = text2 + table.FileName;
-				this.MoveFileToDirectory(text, job.BackupDirectory);
+				this.MoveFileToDirectory(text, job.ProcessedFolder);
 			}
 		}
 
@@ -133,9 +134,9 @@ namespace App
 			ConvertResult result = transfer.Execute();
 			if (Settings.Default.EnableLog)
 			{
-				this.ReportFileEvent(sourcePath, StringTable.ReadString(13234), (result.Status != ResultStatus.Successful) ? StringTable.ReadString(13291) : StringTable.ReadString(13304));
+				this.ReportFileEvent(sourcePath, StringTable.ReadString(13234), (result.Status != ResultStatus.Success) ? StringTable.ReadString(13291) : StringTable.ReadString(13304));
 			}
-			return result.Status == ResultStatus.Successful;
+			return result.Status == ResultStatus.Success;
 		}
 
 		private bool RenameAndMoveFile(string sourcePath, ref string targetPath, bool useAlternateExtension)
@@ -149,9 +150,9 @@ namespace App
 			ConvertResult result = transfer.Execute();
 			if (Settings.Default.EnableLog)
 			{
-				this.ReportFileEvent(sourcePath, StringTable.ReadString(13328), (result.Status != ResultStatus.Successful) ? StringTable.ReadString(13291) : StringTable.ReadString(13304));
+				this.ReportFileEvent(sourcePath, StringTable.ReadString(13328), (result.Status != ResultStatus.Success) ? StringTable.ReadString(13291) : StringTable.ReadString(13304));
 			}
-			return result.Status == ResultStatus.Successful;
+			return result.Status == ResultStatus.Success;
 		}
 
 		private bool SplitFileIntoSegments(string sourcePath, ref string targetPath, ConversionJob job, out string[] outputFiles)
@@ -164,7 +165,7 @@ namespace App
 			{
 				try
 				{
-					((IRowSink)collector).AddValue(new RowValue(job.Tables[0].Columns[num].Position, job.Tables[0].Columns[num].Length, job.Tables[0].Columns[num].DataType));
+					((IRowSink)collector).AddValue(new RowValue(job.Tables[0].Columns[num].Start, job.Tables[0].Columns[num].Length, job.Tables[0].Columns[num].DataType));
 				}
 				catch (ConvertException ex)
 				{
@@ -205,9 +206,9 @@ namespace App
 			try
 			{
 				result = convertJob.Execute();
-				if (result.Status == ResultStatus.Canceled)
+				if (result.Status == ResultStatus.Failed)
 				{
-					// Callers get null output files on cancel or exception and must check before
+					// Callers get null output files on a failed result or exception and must check before
 					// using them.
 					outputFiles = null;
 				}
@@ -217,14 +218,14 @@ namespace App
 				}
 				if (Settings.Default.EnableLog)
 				{
-					if (result.Status == ResultStatus.Successful)
+					if (result.Status == ResultStatus.Success)
 					{
 						this.ReportFileEvent(sourcePath, StringTable.ReadString(13469), StringTable.ReadString(13502));
 						// Returns the same value as the final return; it only ends early once the
 						// log entry is written.
 						return true;
 					}
-					if (result.Status == ResultStatus.Failure)
+					if (result.Status == ResultStatus.Warning)
 					{
 						this.ReportFileEvent(sourcePath, StringTable.ReadString(13469), StringTable.ReadString(13543));
 						foreach (ResultMessage message in result.Messages)
@@ -236,15 +237,15 @@ namespace App
 						}
 						return true;
 					}
-					if (result.Status == ResultStatus.Canceled)
+					if (result.Status == ResultStatus.Failed)
 					{
-						// A canceled result is expected to carry at least one message.
+						// A failed result is expected to carry at least one message.
 						this.ReportFileEvent(sourcePath, StringTable.ReadString(13782), string.Format(StringTable.ReadString(13685), result.Messages[0].Line, result.Messages[0].Field, result.Messages[0].Text));
 					}
 				}
-				// Failure still counts as converted: output was written and the per-line errors
-				// were logged. Only Canceled or a ConvertException returns false.
-				return result.Status == ResultStatus.Successful || result.Status == ResultStatus.Failure;
+				// Warning still counts as converted: output was written and the per-line errors
+				// were logged. Only Failed or a ConvertException returns false.
+				return result.Status == ResultStatus.Success || result.Status == ResultStatus.Warning;
 			}
 			catch (ConvertException ex)
 			{

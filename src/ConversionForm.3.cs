@@ -1,3 +1,4 @@
+using CipherLab.Data.ConverterLib;
 using Converter.Properties;
 using System;
 using System.Timers;
@@ -9,20 +10,20 @@ namespace App
     {
         /// <summary>
         /// Converts one source file using only the first table of the job. Returns true on a
-        /// Success or Warning result. On a Fail result or a ConvertException, it returns false and
+        /// Success or Warning result. On a Failed result or a ConvertException, it returns false and
         /// lines is null.
         /// </summary>
         private bool ConvertItems(string sourcePath, string outputPath, ConversionJob job, out string[] lines)
         {
             ReaderSettings templatesAsciiSetting2 = new ReaderSettings();
-            ((IRowSink)templatesAsciiSetting2).Delimiter = (char)((job.Tables[0].HasDelimiter ? job.Tables[0].Delimiter : 0));
+            ((IRowSink)templatesAsciiSetting2).Delimiter = (char)((job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : 0));
             for (int m = 0; m < job.Tables[0].ColumnCount; m++)
             {
                 // The first column the sink rejects ends the whole conversion. Columns added
                 // before it are not used.
                 try
                 {
-                    ((IRowSink)templatesAsciiSetting2).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].Name));
+                    ((IRowSink)templatesAsciiSetting2).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].DataType));
                 }
                 catch (ConvertException ex)
                 {
@@ -73,17 +74,17 @@ namespace App
             {
                 templatesAsciiSetting2.Format = FieldKind.Time;
             }
-            // Stop is the fallback when OnError matches none of the three actions.
+            // Stop is the fallback when ErrorHandling matches none of the three actions.
             ErrorMode eRRHANDLE = ErrorMode.Stop;
-            if (job.OnError == ErrorAction.Stop)
+            if (job.ErrorHandling == ErrorAction.Stop)
             {
                 eRRHANDLE = ErrorMode.Stop;
             }
-            else if (job.OnError == ErrorAction.Truncate)
+            else if (job.ErrorHandling == ErrorAction.Truncate)
             {
                 eRRHANDLE = ErrorMode.Truncate;
             }
-            else if (job.OnError == ErrorAction.Skip)
+            else if (job.ErrorHandling == ErrorAction.Skip)
             {
                 eRRHANDLE = ErrorMode.Skip;
             }
@@ -93,16 +94,16 @@ namespace App
             ConvertJob convertJob2 = new ConvertJob((IRowSink)templatesAsciiSetting2, outputPath, eRRHANDLE);
             try
             {
-                ConvertResult txtToBusinessData2 = convertJob2.Run();
-                // Lines is taken only from a non-Fail result, so callers get null exactly when the
-                // status is Fail.
-                if (txtToBusinessData2.Status == ResultStatus.Fail)
+                ConvertResult txtToBusinessData2 = convertJob2.Execute();
+                // OutputFiles is taken only from a non-Failed result, so callers get null exactly when the
+                // status is Failed.
+                if (txtToBusinessData2.Status == ResultStatus.Failed)
                 {
                     lines = null;
                 }
                 else
                 {
-                    lines = txtToBusinessData2.Lines;
+                    lines = txtToBusinessData2.OutputFiles;
                 }
                 if (Settings.Default.EnableLog)
                 {
@@ -116,20 +117,20 @@ namespace App
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(13977), StringTable.ReadString(13543));
                         foreach (ResultMessage errorInfo in txtToBusinessData2.Messages)
                         {
-                            // In the warning case only entries flagged as warnings are logged,
+                            // In the warning case only entries flagged as errors are logged,
                             // each with its line and column.
-                            if (errorInfo.IsWarning)
+                            if (errorInfo.IsError)
                             {
-                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Column, errorInfo.Text));
+                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Field, errorInfo.Text));
                             }
                         }
                         return true;
                     }
-                    if (txtToBusinessData2.Status == ResultStatus.Fail)
+                    if (txtToBusinessData2.Status == ResultStatus.Failed)
                     {
-                        // A Fail result is expected to carry at least one message; only the first
+                        // A Failed result is expected to carry at least one message; only the first
                         // one is written to the log.
-                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14018), string.Format(StringTable.ReadString(13685), txtToBusinessData2.Messages[0].Line, txtToBusinessData2.Messages[0].Column, txtToBusinessData2.Messages[0].Text));
+                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14018), string.Format(StringTable.ReadString(13685), txtToBusinessData2.Messages[0].Line, txtToBusinessData2.Messages[0].Field, txtToBusinessData2.Messages[0].Text));
                     }
                     return false;
                 }
@@ -137,7 +138,7 @@ namespace App
             }
             catch (ConvertException ex)
             {
-                // Exceptions from Run are handled the same way as column errors: no lines, result
+                // Exceptions from Execute are handled the same way as column errors: no lines, result
                 // false.
                 lines = null;
                 if (Settings.Default.EnableLog)
@@ -162,12 +163,12 @@ namespace App
         private bool ConvertItemsSequential(string sourcePath, string outputPath, ConversionJob job, out string[] lines)
         {
             RowBuffer templatesAsciiSetting = new RowBuffer();
-            ((IRowSink)templatesAsciiSetting).Delimiter = (job.Tables[0].HasDelimiter ? job.Tables[0].Delimiter : '\0');
+            ((IRowSink)templatesAsciiSetting).Delimiter = (job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : '\0');
             for (int m = 0; m < job.Tables[0].ColumnCount; m++)
             {
                 try
                 {
-                    ((IRowSink)templatesAsciiSetting).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].Name));
+                    ((IRowSink)templatesAsciiSetting).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].DataType));
                 }
                 catch (ConvertException ex)
                 {
@@ -207,17 +208,17 @@ namespace App
             {
                 templatesAsciiSetting.Format = QuoteMode.Both;
             }
-            // Stop is again the fallback for an unmatched OnError value.
+            // Stop is again the fallback for an unmatched ErrorHandling value.
             ErrorMode eRRHANDLE = ErrorMode.Stop;
-            if (job.OnError == ErrorAction.Stop)
+            if (job.ErrorHandling == ErrorAction.Stop)
             {
                 eRRHANDLE = ErrorMode.Stop;
             }
-            else if (job.OnError == ErrorAction.Truncate)
+            else if (job.ErrorHandling == ErrorAction.Truncate)
             {
                 eRRHANDLE = ErrorMode.Truncate;
             }
-            else if (job.OnError == ErrorAction.Skip)
+            else if (job.ErrorHandling == ErrorAction.Skip)
             {
                 eRRHANDLE = ErrorMode.Skip;
             }
@@ -225,14 +226,14 @@ namespace App
             ConvertJob convertJob = new ConvertJob((IRowSink)templatesAsciiSetting, outputPath, eRRHANDLE);
             try
             {
-                ConvertResult txtToBusinessData = convertJob.Run();
-                if (txtToBusinessData.Status == ResultStatus.Fail)
+                ConvertResult txtToBusinessData = convertJob.Execute();
+                if (txtToBusinessData.Status == ResultStatus.Failed)
                 {
                     lines = null;
                 }
                 else
                 {
-                    lines = txtToBusinessData.Lines;
+                    lines = txtToBusinessData.OutputFiles;
                 }
                 if (Settings.Default.EnableLog)
                 {
@@ -246,18 +247,18 @@ namespace App
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(14162), StringTable.ReadString(13543));
                         foreach (ResultMessage errorInfo in txtToBusinessData.Messages)
                         {
-                            if (errorInfo.IsWarning)
+                            if (errorInfo.IsError)
                             {
-                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Column, errorInfo.Text));
+                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Field, errorInfo.Text));
                             }
                         }
                         return true;
                     }
-                    if (txtToBusinessData.Status == ResultStatus.Fail)
+                    if (txtToBusinessData.Status == ResultStatus.Failed)
                     {
-                        // As in ConvertItems, a Fail result must hold at least one message, and
+                        // As in ConvertItems, a Failed result must hold at least one message, and
                         // only the first is logged.
-                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14209), string.Format(StringTable.ReadString(13685), txtToBusinessData.Messages[0].Line, txtToBusinessData.Messages[0].Column, txtToBusinessData.Messages[0].Text));
+                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14209), string.Format(StringTable.ReadString(13685), txtToBusinessData.Messages[0].Line, txtToBusinessData.Messages[0].Field, txtToBusinessData.Messages[0].Text));
                     }
                     return false;
                 }

@@ -1,5 +1,6 @@
 namespace App
 {
+    using CipherLab.Data.ConverterLib;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -13,7 +14,7 @@ namespace App
             for (int i = 0; i < job.TableCount; i++)
             {
                 RowBuffer item = new RowBuffer {
-                    Separator = job.Tables[i].HasSeparator ? job.Tables[i].Separator : '\0'
+                    Delimiter = job.Tables[i].UseDelimiter ? job.Tables[i].Delimiter : '\0'
                 };
                 for (int j = 0; j < job.Tables[i].ColumnCount; j++)
                 {
@@ -39,27 +40,27 @@ namespace App
                         return false;
                     }
                 }
-                // A null or unrecognised mode name leaves item.Mode as RowBuffer sets it. Names
+                // A null or unrecognised format name leaves item.Format as RowBuffer sets it. Names
                 // are compared exactly, case included.
-                string str = job.Tables[i].ModeName;
+                string str = job.Tables[i].FormatName;
                 if (str != null)
                 {
                     if (str == StringTable.ReadString(0x749))
                     {
-                        item.Mode = QuoteMode.Ram;
+                        item.Format = QuoteMode.Single;
                     }
                     else if (str == StringTable.ReadString(0x752))
                     {
-                        item.Mode = QuoteMode.Flash;
+                        item.Format = QuoteMode.Double;
                     }
                     else if (str == StringTable.ReadString(0x75b))
                     {
-                        item.Mode = QuoteMode.Card;
+                        item.Format = QuoteMode.Both;
                     }
                 }
-                // Each table's folder is relative to sourcePath. A null or empty SubFolder places
-                // it directly in sourcePath.
-                item.OutputPath = !string.IsNullOrEmpty(job.Tables[i].SubFolder) ? Path.Combine(sourcePath, job.Tables[i].SubFolder) : sourcePath;
+                // Each table's file is inside the sourcePath folder. A null or empty FileName reads
+                // sourcePath itself.
+                item.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
                 layerInfos.Add(item);
             }
             // Stop is the fallback. An ErrorHandling value outside the three handled cases is
@@ -101,8 +102,8 @@ namespace App
                         ReportFileEvent(sourcePath, StringTable.ReadString(14360), StringTable.ReadString(13543));
                         foreach (ResultMessage item in result.Messages)
                         {
-                            // Messages not marked visible are left out of the log.
-                            if (item.IsVisible)
+                            // Messages not flagged as errors are left out of the log.
+                            if (item.IsError)
                             {
                                 ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), item.Line, item.Field, item.Text));
                             }
@@ -116,6 +117,7 @@ namespace App
                         ReportFileEvent(sourcePath, StringTable.ReadString(14399), string.Format(StringTable.ReadString(13685), result.Messages[0].Line, result.Messages[0].Field, result.Messages[0].Text));
                     }
                 }
+                return result.Status == ResultStatus.Success || result.Status == ResultStatus.Warning;
             }
             catch (ConvertException ex)
             {
@@ -140,7 +142,6 @@ namespace App
                 ReportFileEvent(sourcePath, StringTable.ReadString(14286), StringTable.ReadString(14424) + exception.GetType().Name + StringTable.ReadString(14487) + exception.Message);
                 return false;
             }
-            return false;
         }
         private bool ExportTableByName(string sourcePath, ref string outputPath, ConversionJob job)
         {
@@ -148,7 +149,7 @@ namespace App
             for (int i = 0; i < job.TableCount; i++)
             {
                 SegmentCollector item = new SegmentCollector {
-                    Separator = job.Tables[i].HasSeparator ? job.Tables[i].Separator : '\0'
+                    Delimiter = job.Tables[i].UseDelimiter ? job.Tables[i].Delimiter : '\0'
                 };
                 for (int j = 0; j < job.Tables[i].ColumnCount; j++)
                 {
@@ -175,8 +176,8 @@ namespace App
                 }
                 // Here the mode name is passed through unchecked, so SegmentCollector receives
                 // null or unrecognised names as they are.
-                item.Mode = job.Tables[i].ModeName;
-                item.OutputPath = !string.IsNullOrEmpty(job.Tables[i].SubFolder) ? Path.Combine(sourcePath, job.Tables[i].SubFolder) : sourcePath;
+                item.Mode = job.Tables[i].FormatName;
+                item.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
                 layerInfos.Add(item);
             }
             ErrorMode mepFmStatus = ErrorMode.Stop;
@@ -217,7 +218,7 @@ namespace App
                         ReportFileEvent(sourcePath, StringTable.ReadString(14581), StringTable.ReadString(13543));
                         foreach (ResultMessage item in result.Messages)
                         {
-                            if (item.IsVisible)
+                            if (item.IsError)
                             {
                                 ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), item.Line, item.Field, item.Text));
                             }
@@ -229,6 +230,7 @@ namespace App
                         ReportFileEvent(sourcePath, StringTable.ReadString(14399), string.Format(StringTable.ReadString(13685), result.Messages[0].Line, result.Messages[0].Field, result.Messages[0].Text));
                     }
                 }
+                return result.Status == ResultStatus.Success || result.Status == ResultStatus.Warning;
             }
             catch (ConvertException ex)
             {
@@ -246,7 +248,6 @@ namespace App
                 }
                 return false;
             }
-            return false;
         }
 
     }

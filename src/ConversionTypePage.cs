@@ -31,7 +31,7 @@ namespace App {
             // The constructor sets Parent to the wizard. Re-parenting this page onto anything
             // other than a WizardForm makes this cast throw.
             job = ((WizardForm)Parent).Job;
-            source = job.Source;
+            source = job.SourceType;
             // There is no default case. Any other source leaves every option enabled and nothing
             // selected, exactly as the designer built them.
             switch (source) {

@@ -170,7 +170,7 @@ namespace App
             ConversionJob parameters = ((WizardForm) this.Parent).Job;
             // An empty path, or one equal to the default, selects the default option. A custom
             // path that matches the default is therefore shown as the default choice.
-            if (string.IsNullOrEmpty(parameters.OutputPath) || (((WizardForm) this.Parent).Job.OutputPath == ((WizardForm) this.Parent).Job.DefaultOutputPath))
+            if (string.IsNullOrEmpty(parameters.OutputFile) || (((WizardForm) this.Parent).Job.OutputFile == ((WizardForm) this.Parent).Job.DefaultOutputFile))
             {
                 this.rbOutputDefaultLocation.Checked = true;
                 // These are set here as well, because the CheckedChanged handler fires only if the
@@ -182,7 +182,7 @@ namespace App
             {
                 this.rbOutputNewLocation.Checked = true;
                 this.txtOutputDir.Enabled = true;
-                this.txtOutputDir.Text = ((WizardForm) this.Parent).Job.OutputPath;
+                this.txtOutputDir.Text = ((WizardForm) this.Parent).Job.OutputFile;
                 this.btnBrowse.Enabled = true;
             }
             // The RAM base is asked for only with multi-input RAM sources of C or BASIC programs.

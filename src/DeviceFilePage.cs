@@ -224,17 +224,17 @@ namespace App
             
             if (dbfFileNameNew.Text.Length == 0)
             {
-                // Parent must be a Wizard or an AddFormatPageDialog. For any other parent the as
+                // Parent must be a WizardForm or an AddFormatPageDialog. For any other parent the as
                 // cast yields null.
-                if (this.Parent is Wizard)
-                    ((Wizard)this.Parent).NextPageButton.Enabled = false;
+                if (this.Parent is WizardForm)
+                    ((WizardForm)this.Parent).NextPageButton.Enabled = false;
                 else
                     (this.Parent as AddFormatPageDialog).NextPageButton.Enabled = false;
             }
             else
             {
-                if (this.Parent is Wizard)
-                    ((Wizard)this.Parent).NextPageButton.Enabled = true;
+                if (this.Parent is WizardForm)
+                    ((WizardForm)this.Parent).NextPageButton.Enabled = true;
                 else
                     (this.Parent as AddFormatPageDialog).NextPageButton.Enabled = true;
             }

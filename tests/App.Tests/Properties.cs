@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share Settings.Default, ConversionForm.LanguageCode and the display.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
