@@ -3,8 +3,8 @@ namespace Converter.Properties
     using System.Configuration;
 
     /// <summary>
-    /// User settings; their defaults can be changed in the userSettings section of the program's
-    /// .config file.
+    /// The program's settings, which can be changed in the applicationSettings section of its
+    /// .config file. (Mono drops the values of a userSettings section, so they are application-scoped.)
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
@@ -16,7 +16,7 @@ namespace Converter.Properties
         }
 
         /// <summary>Show a tray notification after each conversion.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("True")]
         public bool SysTrayNotif
         {
@@ -25,7 +25,7 @@ namespace Converter.Properties
         }
 
         /// <summary>Write each conversion's events to the log.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("True")]
         public bool EnableLog
         {
@@ -34,7 +34,7 @@ namespace Converter.Properties
         }
 
         /// <summary>The rules file; a relative path is taken from the program's folder.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("Rules.xml")]
         public string RulesFile
         {
@@ -43,7 +43,7 @@ namespace Converter.Properties
         }
 
         /// <summary>The language file whose texts the pages show; empty for the built-in texts.</summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("")]
         public string LanguageFile
         {
