@@ -85,10 +85,11 @@ namespace App.Tests
                 string expected = formatName == 0 ? "ITEMS" : StringTable.ReadString(formatName);
                 session.Start(session.Rule(programType, SourceType.Pc2Sd, '\0'));
                 WizardForm wizard = OpenAt(session, 5);
+                bool? okEnabledAtStart = null;
                 wizard.BeginInvoke(new MethodInvoker(() =>
                 {
-                    AddFormatPageDialog dialog = Application.OpenForms.OfType<AddFormatPageDialog>().Single();
-                    Assert.Equal(formatName != 0, dialog.NextPageButton.Enabled);
+                    AddFormatPageDialog dialog = Application.OpenForms.OfType<AddFormatPageDialog>().First();
+                    okEnabledAtStart = dialog.NextPageButton.Enabled;
                     if (formatName == 0)
                     {
                         Find(dialog, "dbfFileNameNew").Text = "ITEMS";
@@ -97,6 +98,7 @@ namespace App.Tests
                 }));
                 Button add = (Button)Find(Page<AddFormatPageControl>(wizard), "addFormat");
                 add.PerformClick();
+                Assert.Equal(formatName != 0, okEnabledAtStart);
                 Assert.False(add.Enabled);
                 Assert.Null(session.Form.Jobs[0].Tables[0].FormatName);
                 wizard.NextPageButton.PerformClick();
