@@ -34,7 +34,7 @@ namespace App
             LoadRules();
             for (int i = 0; i < Jobs.Count; i++)
             {
-                FileSystemWatcher watcher = new FileSystemWatcher();
+                FileSystemWatcher watcher = new FileSystemWatcher { NotifyFilter = NotifyFilters.FileName };
                 watcher.Created += new FileSystemEventHandler(Watcher_Created);
                 Watchers.Add(watcher);
                 SetWatcherEnabled(i, Jobs[i].Enabled);

@@ -47,7 +47,7 @@ namespace App
             get { return Tables.Count; }
         }
 
-        /// <summary>The Output folder inside the watched folder, whose watcher doesn't see it.</summary>
+        /// <summary>The Output folder inside the watched folder: its watcher reports files only, so the folder is never converted.</summary>
         public string DefaultOutputFile
         {
             get { return Path.Combine(SourceDirectory, "Output"); }

@@ -43,6 +43,23 @@ namespace App.Tests
         }
 
         [Fact]
+        public void DefaultOutputFolderAppearingInWatchedFolderIsNoArrivingFile()
+        {
+            using (Session session = new Session())
+            {
+                ConversionJob rule = session.Rule(ProgramType.ForgeAG, SourceType.Pc2Sd, '\0');
+                rule.OutputFile = null;
+                session.Start(rule);
+                string first = session.Drop(rule.SourceDirectory, "a.txt", "A001Apple\n");
+                Session.WaitFor(() => !File.Exists(first));
+                string second = session.Drop(rule.SourceDirectory, "b.txt", "A001Apple\n");
+                Session.WaitFor(() => !File.Exists(second));
+                Assert.Equal(Converted, File.ReadAllText(Path.Combine(rule.DefaultOutputFile, "b.txt")));
+                Assert.DoesNotContain(rule.DefaultOutputFile + ":", session.LogText);
+            }
+        }
+
+        [Fact]
         public void ExportWithoutLogMovesInputAndRunsFollowUpProgram()
         {
             using (Session session = new Session())
