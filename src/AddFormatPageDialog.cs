@@ -63,6 +63,8 @@ namespace App
             // 
             // AddFormatPageDialog
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AcceptButton = this.NextPageButton;
             this.CancelButton = this.cancelButton;
             this.ClientSize = new System.Drawing.Size(550, 333);

@@ -190,6 +190,8 @@ namespace App
             // 
             // WizardForm
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.cancelButton;
             this.ClientSize = new System.Drawing.Size(392, 333);
             this.Controls.Add(this.backButton);

@@ -74,6 +74,20 @@ namespace App.Tests
             }
         }
 
+        [Fact]
+        public void DestinationPageFitsInsideScaledWizard()
+        {
+            using (Session session = new Session())
+            {
+                session.Start(session.Rule(ProgramType.CProgramming, SourceType.Pc2Sd, '\0'));
+                WizardForm wizard = OpenAt(session, 4);
+                DestinationPageControl destination = Page<DestinationPageControl>(wizard);
+                Assert.InRange(destination.Left + Find(destination, "btnBrowse").Right, 0, wizard.ClientSize.Width);
+                Assert.InRange(destination.Bottom, 0, wizard.NextPageButton.Top);
+                wizard.Dispose();
+            }
+        }
+
         [Theory]
         [InlineData(ProgramType.CProgramming, 0)]
         [InlineData(ProgramType.BasicProgramming, 1840)]
@@ -86,10 +100,12 @@ namespace App.Tests
                 session.Start(session.Rule(programType, SourceType.Pc2Sd, '\0'));
                 WizardForm wizard = OpenAt(session, 5);
                 bool? okEnabledAtStart = null;
+                bool pageFits = false;
                 wizard.BeginInvoke(new MethodInvoker(() =>
                 {
                     AddFormatPageDialog dialog = Application.OpenForms.OfType<AddFormatPageDialog>().First();
                     okEnabledAtStart = dialog.NextPageButton.Enabled;
+                    pageFits = dialog.Controls.OfType<DeviceFilePage>().Single().Bottom <= dialog.NextPageButton.Top;
                     if (formatName == 0)
                     {
                         Find(dialog, "dbfFileNameNew").Text = "ITEMS";
@@ -99,6 +115,7 @@ namespace App.Tests
                 Button add = (Button)Find(Page<AddFormatPageControl>(wizard), "addFormat");
                 add.PerformClick();
                 Assert.Equal(formatName != 0, okEnabledAtStart);
+                Assert.True(pageFits);
                 Assert.False(add.Enabled);
                 Assert.Null(session.Form.Jobs[0].Tables[0].FormatName);
                 wizard.NextPageButton.PerformClick();
