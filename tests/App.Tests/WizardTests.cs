@@ -51,6 +51,8 @@ namespace App.Tests
                 wizard.NextPageButton.PerformClick();
                 Application.DoEvents();
                 DestinationPageControl destination = Page<DestinationPageControl>(wizard);
+                Assert.InRange(destination.Left + Find(destination, "btnBrowse").Right, 0, wizard.ClientSize.Width);
+                Assert.InRange(destination.Bottom, 0, wizard.NextPageButton.Top);
                 ((RadioButton)Find(destination, "rbOutputNewLocation")).Checked = true;
                 Find(destination, "txtOutputDir").Text = Path.Combine(session.Root, "elsewhere");
                 Find(destination, "txtRAMbase").Text = "8000";
@@ -71,20 +73,6 @@ namespace App.Tests
                 ((Button)Find(wizard, "cancelButton")).PerformClick();
                 wizard.Dispose();
                 Assert.Equal(ErrorAction.Skip, session.Form.Jobs[0].ErrorHandling);
-            }
-        }
-
-        [Fact]
-        public void DestinationPageFitsInsideScaledWizard()
-        {
-            using (Session session = new Session())
-            {
-                session.Start(session.Rule(ProgramType.CProgramming, SourceType.Pc2Sd, '\0'));
-                WizardForm wizard = OpenAt(session, 4);
-                DestinationPageControl destination = Page<DestinationPageControl>(wizard);
-                Assert.InRange(destination.Left + Find(destination, "btnBrowse").Right, 0, wizard.ClientSize.Width);
-                Assert.InRange(destination.Bottom, 0, wizard.NextPageButton.Top);
-                wizard.Dispose();
             }
         }
 
