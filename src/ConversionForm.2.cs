@@ -29,7 +29,8 @@ namespace App
 				{
 					foreach (string text2 in outputFiles)
 					{
-						text += text2;
+						// Quoted, so a path with spaces reaches the program as one argument.
+						text += "\"" + text2 + "\"";
 						// The string-table suffix follows every file name, including the last.
 						text += StringTable.ReadString(13131);
 					}

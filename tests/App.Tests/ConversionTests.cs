@@ -59,19 +59,24 @@ namespace App.Tests
             }
         }
 
-        [Fact]
-        public void ExportWithoutLogMovesInputAndRunsFollowUpProgram()
+        /// <summary>Without files passed, the program gets the rule's arguments; with them, each output path whole.</summary>
+        [Theory]
+        [InlineData(ProgramType.ForgeAG, false)]
+        [InlineData(ProgramType.CProgramming, true)]
+        public void ExportWithoutLogMovesInputAndRunsFollowUpProgram(ProgramType programType, bool passOutputFiles)
         {
             using (Session session = new Session())
             {
                 Settings.Default.EnableLog = false;
-                ConversionJob rule = session.Rule(ProgramType.ForgeAG, SourceType.Pc2RamSingleInput, '\0');
+                ConversionJob rule = session.Rule(programType, SourceType.Pc2RamSingleInput, '\0');
+                rule.OutputFile = Path.Combine(session.Root, "out dir");
                 rule.ProcessedFolder = Path.Combine(session.Root, "done");
                 rule.ProgramPath = "/usr/bin/touch";
-                rule.ProgramArguments = Path.Combine(session.Root, "ran");
+                rule.ProgramArguments = passOutputFiles ? null : Path.Combine(session.Root, "ran");
+                rule.PassOutputFiles = passOutputFiles;
                 session.Start(rule);
                 session.Drop(rule.SourceDirectory, "stock.txt", "A001Apple\n");
-                string ran = rule.ProgramArguments + StringTable.ReadString(13131);
+                string ran = (passOutputFiles ? Path.Combine(rule.OutputFile, "stock") : rule.ProgramArguments) + StringTable.ReadString(13131);
                 Session.WaitFor(() => File.Exists(ran));
                 Assert.True(File.Exists(ran));
                 Assert.True(File.Exists(rule.ProcessedFolder + StringTable.ReadString(12881) + "stock.txt"));
