@@ -72,6 +72,7 @@ namespace App
 
             // Restore the mode handle
             (((Parent as WizardForm).Host as SessionHolder).Host as ConversionForm).ModeHandle = (Parent as WizardForm).Handle;
+            addFormatDialog.Dispose();
         }
 
         /// <summary>
