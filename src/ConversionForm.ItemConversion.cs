@@ -11,136 +11,134 @@ namespace App
         /// <summary>
         /// Converts one source file using only the first table of the job. Returns true on a
         /// Success or Warning result. On a Failed result or a ConvertException, it returns false and
-        /// lines is null.
+        /// outputFiles is null.
         /// </summary>
-        private bool ConvertItems(string sourcePath, string outputPath, ConversionJob job, out string[] lines)
+        private bool ConvertItems(string sourcePath, string outputPath, ConversionJob job, out string[] outputFiles)
         {
-            ReaderSettings templatesAsciiSetting2 = new ReaderSettings();
-            ((IRowSink)templatesAsciiSetting2).Delimiter = (char)((job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : 0));
-            for (int m = 0; m < job.Tables[0].ColumnCount; m++)
+            ReaderSettings sink = new ReaderSettings();
+            sink.Delimiter = job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : '\0';
+            for (int i = 0; i < job.Tables[0].ColumnCount; i++)
             {
                 // The first column the sink rejects ends the whole conversion. Columns added
                 // before it are not used.
                 try
                 {
-                    ((IRowSink)templatesAsciiSetting2).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].DataType));
+                    sink.AddValue(new RowValue(job.Tables[0].Columns[i].Start, job.Tables[0].Columns[i].Length, job.Tables[0].Columns[i].DataType));
                 }
                 catch (ConvertException ex)
                 {
-                    // The out parameter must be assigned before any return, so lines is set to
+                    // The out parameter must be assigned before any return, so outputFiles is set to
                     // null on every failure path.
-                    lines = null;
+                    outputFiles = null;
                     if (Settings.Default.EnableLog)
                     {
                         // The log type and the message shape both depend on whether the exception
                         // carries Detail. With Detail, the message is formatted from both Message
                         // and Detail.
                         string logType = (ex.Detail == null) ? StringTable.ReadString(13910) : StringTable.ReadString(13845);
-                        System.Exception error = ex;
                         string message;
                         if (ex.Detail != null)
                         {
-                            message = string.Format(StringTable.ReadString(13452), error.Message, ex.Detail);
+                            message = string.Format(StringTable.ReadString(13452), ex.Message, ex.Detail);
                         }
                         else
                         {
-                            message = error.Message;
+                            message = ex.Message;
                         }
                         this.ReportFileEvent(sourcePath, logType, message);
                     }
-                    bool result = false;
-                    return result;
+                    return false;
                 }
             }
             // The format name is matched against string table entries. If none matches, Format
             // keeps whatever value ReaderSettings starts with.
             if (job.Tables[0].FormatName == StringTable.ReadString(1840))
             {
-                templatesAsciiSetting2.Format = FieldKind.Char;
+                sink.Format = FieldKind.Char;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1845))
             {
-                templatesAsciiSetting2.Format = FieldKind.Integer;
+                sink.Format = FieldKind.Integer;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1850))
             {
-                templatesAsciiSetting2.Format = FieldKind.Decimal;
+                sink.Format = FieldKind.Decimal;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1855))
             {
-                templatesAsciiSetting2.Format = FieldKind.Date;
+                sink.Format = FieldKind.Date;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1860))
             {
-                templatesAsciiSetting2.Format = FieldKind.Time;
+                sink.Format = FieldKind.Time;
             }
             // Stop is the fallback when ErrorHandling matches none of the three actions.
-            ErrorMode eRRHANDLE = ErrorMode.Stop;
+            ErrorMode errorMode = ErrorMode.Stop;
             if (job.ErrorHandling == ErrorAction.Stop)
             {
-                eRRHANDLE = ErrorMode.Stop;
+                errorMode = ErrorMode.Stop;
             }
             else if (job.ErrorHandling == ErrorAction.Truncate)
             {
-                eRRHANDLE = ErrorMode.Truncate;
+                errorMode = ErrorMode.Truncate;
             }
             else if (job.ErrorHandling == ErrorAction.Skip)
             {
-                eRRHANDLE = ErrorMode.Skip;
+                errorMode = ErrorMode.Skip;
             }
-            ((IRowSink)templatesAsciiSetting2).SourcePath = sourcePath;
+            sink.SourcePath = sourcePath;
             // Delimiter, columns, format and source path are all set before the job is built from
             // the sink.
-            ConvertJob convertJob2 = new ConvertJob((IRowSink)templatesAsciiSetting2, outputPath, eRRHANDLE);
+            ConvertJob convertJob = new ConvertJob(sink, outputPath, errorMode);
             try
             {
-                ConvertResult txtToBusinessData2 = convertJob2.Execute();
+                ConvertResult result = convertJob.Execute();
                 // OutputFiles is taken only from a non-Failed result, so callers get null exactly when the
                 // status is Failed.
-                if (txtToBusinessData2.Status == ResultStatus.Failed)
+                if (result.Status == ResultStatus.Failed)
                 {
-                    lines = null;
+                    outputFiles = null;
                 }
                 else
                 {
-                    lines = txtToBusinessData2.OutputFiles;
+                    outputFiles = result.OutputFiles;
                 }
                 if (Settings.Default.EnableLog)
                 {
-                    if (txtToBusinessData2.Status == ResultStatus.Success)
+                    if (result.Status == ResultStatus.Success)
                     {
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(13977), StringTable.ReadString(13502));
                         return true;
                     }
-                    if (txtToBusinessData2.Status == ResultStatus.Warning)
+                    if (result.Status == ResultStatus.Warning)
                     {
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(13977), StringTable.ReadString(13543));
-                        foreach (ResultMessage errorInfo in txtToBusinessData2.Messages)
+                        foreach (ResultMessage message in result.Messages)
                         {
                             // In the warning case only entries flagged as errors are logged,
                             // each with its line and column.
-                            if (errorInfo.IsError)
+                            if (message.IsError)
                             {
-                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Field, errorInfo.Text));
+                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), message.Line, message.Field, message.Text));
                             }
                         }
                         return true;
                     }
-                    if (txtToBusinessData2.Status == ResultStatus.Failed)
+                    if (result.Status == ResultStatus.Failed)
                     {
                         // A Failed result is expected to carry at least one message; only the first
                         // one is written to the log.
-                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14018), string.Format(StringTable.ReadString(13685), txtToBusinessData2.Messages[0].Line, txtToBusinessData2.Messages[0].Field, txtToBusinessData2.Messages[0].Text));
+                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14018), string.Format(StringTable.ReadString(13685), result.Messages[0].Line, result.Messages[0].Field, result.Messages[0].Text));
                     }
                     return false;
                 }
-                return txtToBusinessData2.Status == ResultStatus.Success || txtToBusinessData2.Status == ResultStatus.Warning;
+                return result.Status == ResultStatus.Success || result.Status == ResultStatus.Warning;
             }
             catch (ConvertException ex)
             {
-                // Exceptions from Execute are handled the same way as column errors: no lines, result
+                // Exceptions from Execute are handled the same way as column errors: no output files, result
                 // false.
-                lines = null;
+                outputFiles = null;
                 if (Settings.Default.EnableLog)
                 {
                     if (ex.Detail != null)
@@ -160,115 +158,113 @@ namespace App
         /// Same steps as ConvertItems, but through a RowBuffer. Here the format name chooses a
         /// quote mode instead of a field kind.
         /// </summary>
-        private bool ConvertItemsSequential(string sourcePath, string outputPath, ConversionJob job, out string[] lines)
+        private bool ConvertItemsSequential(string sourcePath, string outputPath, ConversionJob job, out string[] outputFiles)
         {
-            RowBuffer templatesAsciiSetting = new RowBuffer();
-            ((IRowSink)templatesAsciiSetting).Delimiter = (job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : '\0');
-            for (int m = 0; m < job.Tables[0].ColumnCount; m++)
+            RowBuffer sink = new RowBuffer();
+            sink.Delimiter = job.Tables[0].UseDelimiter ? job.Tables[0].Delimiter : '\0';
+            for (int i = 0; i < job.Tables[0].ColumnCount; i++)
             {
                 try
                 {
-                    ((IRowSink)templatesAsciiSetting).AddValue(new RowValue(job.Tables[0].Columns[m].Start, job.Tables[0].Columns[m].Length, job.Tables[0].Columns[m].DataType));
+                    sink.AddValue(new RowValue(job.Tables[0].Columns[i].Start, job.Tables[0].Columns[i].Length, job.Tables[0].Columns[i].DataType));
                 }
                 catch (ConvertException ex)
                 {
-                    lines = null;
+                    outputFiles = null;
                     if (Settings.Default.EnableLog)
                     {
                         // Unlike ConvertItems, column errors here use a single log type, whether
                         // or not Detail is present.
-                        string logType2 = StringTable.ReadString(14089);
-                        System.Exception error = ex;
-                        string message2;
+                        string logType = StringTable.ReadString(14089);
+                        string message;
                         if (ex.Detail != null)
                         {
-                            message2 = string.Format(StringTable.ReadString(13452), error.Message, ex.Detail);
+                            message = string.Format(StringTable.ReadString(13452), ex.Message, ex.Detail);
                         }
                         else
                         {
-                            message2 = error.Message;
+                            message = ex.Message;
                         }
-                        this.ReportFileEvent(sourcePath, logType2, message2);
+                        this.ReportFileEvent(sourcePath, logType, message);
                     }
-                    bool result = false;
-                    return result;
+                    return false;
                 }
             }
             // Only three quote names are recognised. Any other name leaves Format as RowBuffer
             // sets it.
             if (job.Tables[0].FormatName == StringTable.ReadString(1865))
             {
-                templatesAsciiSetting.Format = QuoteMode.Single;
+                sink.Format = QuoteMode.Single;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1874))
             {
-                templatesAsciiSetting.Format = QuoteMode.Double;
+                sink.Format = QuoteMode.Double;
             }
             else if (job.Tables[0].FormatName == StringTable.ReadString(1883))
             {
-                templatesAsciiSetting.Format = QuoteMode.Both;
+                sink.Format = QuoteMode.Both;
             }
             // Stop is again the fallback for an unmatched ErrorHandling value.
-            ErrorMode eRRHANDLE = ErrorMode.Stop;
+            ErrorMode errorMode = ErrorMode.Stop;
             if (job.ErrorHandling == ErrorAction.Stop)
             {
-                eRRHANDLE = ErrorMode.Stop;
+                errorMode = ErrorMode.Stop;
             }
             else if (job.ErrorHandling == ErrorAction.Truncate)
             {
-                eRRHANDLE = ErrorMode.Truncate;
+                errorMode = ErrorMode.Truncate;
             }
             else if (job.ErrorHandling == ErrorAction.Skip)
             {
-                eRRHANDLE = ErrorMode.Skip;
+                errorMode = ErrorMode.Skip;
             }
-            ((IRowSink)templatesAsciiSetting).SourcePath = sourcePath;
-            ConvertJob convertJob = new ConvertJob((IRowSink)templatesAsciiSetting, outputPath, eRRHANDLE);
+            sink.SourcePath = sourcePath;
+            ConvertJob convertJob = new ConvertJob(sink, outputPath, errorMode);
             try
             {
-                ConvertResult txtToBusinessData = convertJob.Execute();
-                if (txtToBusinessData.Status == ResultStatus.Failed)
+                ConvertResult result = convertJob.Execute();
+                if (result.Status == ResultStatus.Failed)
                 {
-                    lines = null;
+                    outputFiles = null;
                 }
                 else
                 {
-                    lines = txtToBusinessData.OutputFiles;
+                    outputFiles = result.OutputFiles;
                 }
                 if (Settings.Default.EnableLog)
                 {
-                    if (txtToBusinessData.Status == ResultStatus.Success)
+                    if (result.Status == ResultStatus.Success)
                     {
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(14162), StringTable.ReadString(13502));
                         return true;
                     }
-                    if (txtToBusinessData.Status == ResultStatus.Warning)
+                    if (result.Status == ResultStatus.Warning)
                     {
                         this.ReportFileEvent(sourcePath, StringTable.ReadString(14162), StringTable.ReadString(13543));
-                        foreach (ResultMessage errorInfo in txtToBusinessData.Messages)
+                        foreach (ResultMessage message in result.Messages)
                         {
-                            if (errorInfo.IsError)
+                            if (message.IsError)
                             {
-                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), errorInfo.Line, errorInfo.Field, errorInfo.Text));
+                                this.ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), message.Line, message.Field, message.Text));
                             }
                         }
                         return true;
                     }
-                    if (txtToBusinessData.Status == ResultStatus.Failed)
+                    if (result.Status == ResultStatus.Failed)
                     {
                         // As in ConvertItems, a Failed result must hold at least one message, and
                         // only the first is logged.
-                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14209), string.Format(StringTable.ReadString(13685), txtToBusinessData.Messages[0].Line, txtToBusinessData.Messages[0].Field, txtToBusinessData.Messages[0].Text));
+                        this.ReportFileEvent(sourcePath, StringTable.ReadString(14209), string.Format(StringTable.ReadString(13685), result.Messages[0].Line, result.Messages[0].Field, result.Messages[0].Text));
                     }
                     return false;
                 }
                 // Without logging, success means Success or Warning, matching the logged paths
                 // above.
-                return txtToBusinessData.Status == ResultStatus.Success || txtToBusinessData.Status == ResultStatus.Warning;
+                return result.Status == ResultStatus.Success || result.Status == ResultStatus.Warning;
             }
             catch (ConvertException ex)
             {
-                lines = null;
+                outputFiles = null;
                 if (Settings.Default.EnableLog)
                 {
                     if (ex.Detail != null)
