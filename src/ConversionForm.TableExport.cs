@@ -1,6 +1,7 @@
 namespace App
 {
     using CipherLab.Data.ConverterLib;
+    using Converter.Properties;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -10,21 +11,21 @@ namespace App
     {
         private bool ExportTable(string sourcePath, ref string outputPath, ConversionJob job)
         {
-            List<IRowSink> layerInfos = new List<IRowSink>();
+            List<IRowSink> sinks = new List<IRowSink>();
             for (int i = 0; i < job.TableCount; i++)
             {
-                RowBuffer item = new RowBuffer {
+                RowBuffer sink = new RowBuffer {
                     Delimiter = job.Tables[i].UseDelimiter ? job.Tables[i].Delimiter : '\0'
                 };
                 for (int j = 0; j < job.Tables[i].ColumnCount; j++)
                 {
                     try
                     {
-                        item.AddValue(new RowValue(job.Tables[i].Columns[j].Start, job.Tables[i].Columns[j].Length, job.Tables[i].Columns[j].DataType));
+                        sink.AddValue(new RowValue(job.Tables[i].Columns[j].Start, job.Tables[i].Columns[j].Length, job.Tables[i].Columns[j].DataType));
                     }
                     catch (ConvertException ex)
                     {
-                        if (global::Converter.Properties.Settings.Default.EnableLog)
+                        if (Settings.Default.EnableLog)
                         {
                             if (ex.Detail != null)
                             {
@@ -40,44 +41,44 @@ namespace App
                         return false;
                     }
                 }
-                // A null or unrecognised format name leaves item.Format as RowBuffer sets it. Names
+                // A null or unrecognised format name leaves sink.Format as RowBuffer sets it. Names
                 // are compared exactly, case included.
-                string str = job.Tables[i].FormatName;
-                if (str != null)
+                string formatName = job.Tables[i].FormatName;
+                if (formatName != null)
                 {
-                    if (str == StringTable.ReadString(0x749))
+                    if (formatName == StringTable.ReadString(1865))
                     {
-                        item.Format = QuoteMode.Single;
+                        sink.Format = QuoteMode.Single;
                     }
-                    else if (str == StringTable.ReadString(0x752))
+                    else if (formatName == StringTable.ReadString(1874))
                     {
-                        item.Format = QuoteMode.Double;
+                        sink.Format = QuoteMode.Double;
                     }
-                    else if (str == StringTable.ReadString(0x75b))
+                    else if (formatName == StringTable.ReadString(1883))
                     {
-                        item.Format = QuoteMode.Both;
+                        sink.Format = QuoteMode.Both;
                     }
                 }
                 // Each table's file is inside the sourcePath folder. A null or empty FileName reads
                 // sourcePath itself.
-                item.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
-                layerInfos.Add(item);
+                sink.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
+                sinks.Add(sink);
             }
             // Stop is the fallback. An ErrorHandling value outside the three handled cases is
             // written as Stop.
-            ErrorMode mepFmStatus = ErrorMode.Stop;
+            ErrorMode errorMode = ErrorMode.Stop;
             switch (job.ErrorHandling)
             {
                 case ErrorAction.Stop:
-                    mepFmStatus = ErrorMode.Stop;
+                    errorMode = ErrorMode.Stop;
                     break;
 
                 case ErrorAction.Truncate:
-                    mepFmStatus = ErrorMode.Truncate;
+                    errorMode = ErrorMode.Truncate;
                     break;
 
                 case ErrorAction.Skip:
-                    mepFmStatus = ErrorMode.Skip;
+                    errorMode = ErrorMode.Skip;
                     break;
             }
             // outputPath is a ref parameter. The caller's directory is replaced with the full
@@ -88,9 +89,9 @@ namespace App
             {
                 // The writer is built inside the try, so a ConvertException from its constructor
                 // is logged the same way as one from Write.
-                TableWriter writer = new TableWriter(layerInfos, outputPath, mepFmStatus);
+                TableWriter writer = new TableWriter(sinks, outputPath, errorMode);
                 ConvertResult result = writer.Write();
-                if (global::Converter.Properties.Settings.Default.EnableLog)
+                if (Settings.Default.EnableLog)
                 {
                     if (result.Status == ResultStatus.Success)
                     {
@@ -100,12 +101,12 @@ namespace App
                     if (result.Status == ResultStatus.Warning)
                     {
                         ReportFileEvent(sourcePath, StringTable.ReadString(14360), StringTable.ReadString(13543));
-                        foreach (ResultMessage item in result.Messages)
+                        foreach (ResultMessage message in result.Messages)
                         {
                             // Messages not flagged as errors are left out of the log.
-                            if (item.IsError)
+                            if (message.IsError)
                             {
-                                ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), item.Line, item.Field, item.Text));
+                                ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), message.Line, message.Field, message.Text));
                             }
                         }
                         return true;
@@ -121,7 +122,7 @@ namespace App
             }
             catch (ConvertException ex)
             {
-                if (global::Converter.Properties.Settings.Default.EnableLog)
+                if (Settings.Default.EnableLog)
                 {
                     if (ex.Detail != null)
                     {
@@ -145,21 +146,21 @@ namespace App
         }
         private bool ExportTableByName(string sourcePath, ref string outputPath, ConversionJob job)
         {
-            List<IRowSink> layerInfos = new List<IRowSink>();
+            List<IRowSink> sinks = new List<IRowSink>();
             for (int i = 0; i < job.TableCount; i++)
             {
-                SegmentCollector item = new SegmentCollector {
+                SegmentCollector sink = new SegmentCollector {
                     Delimiter = job.Tables[i].UseDelimiter ? job.Tables[i].Delimiter : '\0'
                 };
                 for (int j = 0; j < job.Tables[i].ColumnCount; j++)
                 {
                     try
                     {
-                        item.AddValue(new RowValue(job.Tables[i].Columns[j].Start, job.Tables[i].Columns[j].Length, job.Tables[i].Columns[j].DataType));
+                        sink.AddValue(new RowValue(job.Tables[i].Columns[j].Start, job.Tables[i].Columns[j].Length, job.Tables[i].Columns[j].DataType));
                     }
                     catch (ConvertException ex)
                     {
-                        if (global::Converter.Properties.Settings.Default.EnableLog)
+                        if (Settings.Default.EnableLog)
                         {
                             if (ex.Detail != null)
                             {
@@ -176,37 +177,37 @@ namespace App
                 }
                 // Here the mode name is passed through unchecked, so SegmentCollector receives
                 // null or unrecognised names as they are.
-                item.Mode = job.Tables[i].FormatName;
-                item.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
-                layerInfos.Add(item);
+                sink.Mode = job.Tables[i].FormatName;
+                sink.SourcePath = !string.IsNullOrEmpty(job.Tables[i].FileName) ? Path.Combine(sourcePath, job.Tables[i].FileName) : sourcePath;
+                sinks.Add(sink);
             }
-            ErrorMode mepFmStatus = ErrorMode.Stop;
+            ErrorMode errorMode = ErrorMode.Stop;
             switch (job.ErrorHandling)
             {
                 case ErrorAction.Stop:
-                    mepFmStatus = ErrorMode.Stop;
+                    errorMode = ErrorMode.Stop;
                     break;
 
                 case ErrorAction.Truncate:
-                    mepFmStatus = ErrorMode.Truncate;
+                    errorMode = ErrorMode.Truncate;
                     break;
 
                 case ErrorAction.Skip:
-                    mepFmStatus = ErrorMode.Skip;
+                    errorMode = ErrorMode.Skip;
                     break;
             }
             // A null or empty OutputName falls back to the source file's own name.
-            string str = string.IsNullOrEmpty(job.OutputName) ? Path.GetFileName(sourcePath) : job.OutputName;
+            string outputName = string.IsNullOrEmpty(job.OutputName) ? Path.GetFileName(sourcePath) : job.OutputName;
             // The output stem is cut to its first eight characters and loses its extension:
             // "warehouse_stock.txt" gives "warehous", while "items.dat" keeps "items" whole. No
             // extension is added here.
-            string path = (Path.GetFileNameWithoutExtension(str).Length <= 8) ? Path.GetFileNameWithoutExtension(str) : Path.GetFileNameWithoutExtension(str).Substring(0, 8);
-            outputPath = Path.Combine(outputPath, path);
+            string stem = (Path.GetFileNameWithoutExtension(outputName).Length <= 8) ? Path.GetFileNameWithoutExtension(outputName) : Path.GetFileNameWithoutExtension(outputName).Substring(0, 8);
+            outputPath = Path.Combine(outputPath, stem);
             try
             {
-                TableWriter writer = new TableWriter(layerInfos, outputPath, mepFmStatus);
+                TableWriter writer = new TableWriter(sinks, outputPath, errorMode);
                 ConvertResult result = writer.Write();
-                if (global::Converter.Properties.Settings.Default.EnableLog)
+                if (Settings.Default.EnableLog)
                 {
                     if (result.Status == ResultStatus.Success)
                     {
@@ -216,11 +217,11 @@ namespace App
                     if (result.Status == ResultStatus.Warning)
                     {
                         ReportFileEvent(sourcePath, StringTable.ReadString(14581), StringTable.ReadString(13543));
-                        foreach (ResultMessage item in result.Messages)
+                        foreach (ResultMessage message in result.Messages)
                         {
-                            if (item.IsError)
+                            if (message.IsError)
                             {
-                                ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), item.Line, item.Field, item.Text));
+                                ReportFileEvent(sourcePath, StringTable.ReadString(13656), string.Format(StringTable.ReadString(13685), message.Line, message.Field, message.Text));
                             }
                         }
                         return true;
@@ -234,7 +235,7 @@ namespace App
             }
             catch (ConvertException ex)
             {
-                if (global::Converter.Properties.Settings.Default.EnableLog)
+                if (Settings.Default.EnableLog)
                 {
                     if (ex.Detail != null)
                     {
