@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -16,26 +15,26 @@ namespace App
 		{
 			if (!string.IsNullOrEmpty(job.ProgramPath))
 			{
-				string text = "";
+				string arguments = "";
 				ProcessStartInfo processStartInfo = new ProcessStartInfo();
 				processStartInfo.UseShellExecute = false;
 				processStartInfo.FileName = job.ProgramPath;
 				processStartInfo.WindowStyle = ProcessWindowStyle.Normal;
 				if (!string.IsNullOrEmpty(job.ProgramArguments))
 				{
-					text = job.ProgramArguments + StringTable.ReadString(13131);
+					arguments = job.ProgramArguments + StringTable.ReadString(13131);
 				}
 				if (job.PassOutputFiles)
 				{
-					foreach (string text2 in outputFiles)
+					foreach (string outputFile in outputFiles)
 					{
 						// Quoted, so a path with spaces reaches the program as one argument.
-						text += "\"" + text2 + "\"";
+						arguments += "\"" + outputFile + "\"";
 						// The string-table suffix follows every file name, including the last.
-						text += StringTable.ReadString(13131);
+						arguments += StringTable.ReadString(13131);
 					}
 				}
-				processStartInfo.Arguments = text;
+				processStartInfo.Arguments = arguments;
 				try
 				{
 					// The process is not waited for. Disposing only releases the handle, and start
@@ -54,16 +53,14 @@ namespace App
 		{
 			for (int i = 0; i < job.TableCount; i++)
 			{
-				string text = job.SourceDirectory;
+				string path = job.SourceDirectory;
 				// SourceDirectory must not be empty, because its last character is read.
 				if (job.SourceDirectory[job.SourceDirectory.Length - 1] != '\\')
 				{
-					text += StringTable.ReadString(12881);
+					path += StringTable.ReadString(12881);
 				}
-				string text2 = text;
-				ConvertTable table = job.Tables[i];
-				text = text2 + table.FileName;
-				this.MoveFileToDirectory(text, job.ProcessedFolder);
+				path += job.Tables[i].FileName;
+				this.MoveFileToDirectory(path, job.ProcessedFolder);
 			}
 		}
 
@@ -77,45 +74,44 @@ namespace App
 			}
 			if (!Directory.Exists(targetDirectory))
 			{
-				DirectoryInfo directoryInfo = Directory.CreateDirectory(targetDirectory);
+				Directory.CreateDirectory(targetDirectory);
 			}
-			string text;
 			string fileName = Path.GetFileName(filePath);
-			text = targetDirectory;
-			if (text[text.Length - 1] != '\\')
+			string targetPath = targetDirectory;
+			if (targetPath[targetPath.Length - 1] != '\\')
 			{
-				text += StringTable.ReadString(12881);
+				targetPath += StringTable.ReadString(12881);
 			}
 			// When the name is taken, the new copy gets one more than the highest number already
 			// in use. Copies numbered 1 and 3 give 4, so gaps are never filled. With no numbered
-			// copies, num stays 0 and the first copy becomes 1.
-			if (File.Exists(text + fileName))
+			// copies, highest stays 0 and the first copy becomes 1.
+			if (File.Exists(targetPath + fileName))
 			{
 				string searchPattern = string.Format(StringTable.ReadString(13134), Path.GetFileNameWithoutExtension(filePath), Path.GetExtension(filePath));
 				string[] files = Directory.GetFiles(targetDirectory, searchPattern);
-				int num = 0;
-				foreach (string text2 in files)
+				int highest = 0;
+				foreach (string file in files)
 				{
-					string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(text2);
+					string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(file);
 					// Only the part from the last '(' onward is checked, so brackets earlier in
 					// the base name do not affect the number.
 					fileNameWithoutExtension = fileNameWithoutExtension.Substring(fileNameWithoutExtension.LastIndexOf('('));
 					if (Regex.IsMatch(fileNameWithoutExtension, StringTable.ReadString(13153)))
 					{
-						int num2 = Convert.ToInt32(Regex.Match(fileNameWithoutExtension, StringTable.ReadString(13170)).Groups[1].Value);
-						if (num2 > num)
+						int number = Convert.ToInt32(Regex.Match(fileNameWithoutExtension, StringTable.ReadString(13170)).Groups[1].Value);
+						if (number > highest)
 						{
-							num = num2;
+							highest = number;
 						}
 					}
 				}
-				text += string.Format(StringTable.ReadString(13193), Path.GetFileNameWithoutExtension(filePath), num + 1, Path.GetExtension(filePath));
+				targetPath += string.Format(StringTable.ReadString(13193), Path.GetFileNameWithoutExtension(filePath), highest + 1, Path.GetExtension(filePath));
 			}
 			else
 			{
-				text += fileName;
+				targetPath += fileName;
 			}
-			File.Move(filePath, text);
+			File.Move(filePath, targetPath);
 		}
 
 		private bool MoveFile(string sourcePath, ref string targetPath)
@@ -159,14 +155,13 @@ namespace App
 		private bool SplitFileIntoSegments(string sourcePath, ref string targetPath, ConversionJob job, out string[] outputFiles)
 		{
 			SegmentCollector collector = new SegmentCollector();
-			((IRowSink)collector).Delimiter = ((!job.Tables[0].UseDelimiter) ? '\0' : job.Tables[0].Delimiter);
-			int num = 0;
+			collector.Delimiter = !job.Tables[0].UseDelimiter ? '\0' : job.Tables[0].Delimiter;
 			// Only the first table's column layout is used for the split.
-			while (num < job.Tables[0].ColumnCount)
+			for (int i = 0; i < job.Tables[0].ColumnCount; i++)
 			{
 				try
 				{
-					((IRowSink)collector).AddValue(new RowValue(job.Tables[0].Columns[num].Start, job.Tables[0].Columns[num].Length, job.Tables[0].Columns[num].DataType));
+					collector.AddValue(new RowValue(job.Tables[0].Columns[i].Start, job.Tables[0].Columns[i].Length, job.Tables[0].Columns[i].DataType));
 				}
 				catch (ConvertException ex)
 				{
@@ -184,7 +179,6 @@ namespace App
 					}
 					return false;
 				}
-				num++;
 			}
 			collector.RecordFormat = job.Tables[0].RecordFormat;
 			// Any ErrorHandling value not matched below stays Stop.
@@ -201,12 +195,11 @@ namespace App
 			{
 				errorMode = ErrorMode.Skip;
 			}
-			((IRowSink)collector).SourcePath = sourcePath;
+			collector.SourcePath = sourcePath;
 			ConvertJob convertJob = new ConvertJob(collector, targetPath, errorMode);
-			ConvertResult result;
 			try
 			{
-				result = convertJob.Execute();
+				ConvertResult result = convertJob.Execute();
 				if (result.Status == ResultStatus.Failed)
 				{
 					// Callers get null output files on a failed result or exception and must check before
