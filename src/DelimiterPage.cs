@@ -47,29 +47,26 @@ namespace App
 				if (!this.UseCustomDelimiter)
 				{
 					// Character 0 means no delimiter. An empty box yields the same value.
-					result = System.Convert.ToChar(0);
+					result = '\0';
 				}
 				else
 				{
-					bool flag = string.IsNullOrEmpty(this.delimiterTextBox.Text);
-					if (flag)
+					if (string.IsNullOrEmpty(this.delimiterTextBox.Text))
 					{
-						result = System.Convert.ToChar(0);
+						result = '\0';
 					}
 					else
 					{
 						// The box shows readable tokens instead of a raw tab or space, so it is
 						// compared against the same table entries that the setter and the key
 						// handler write.
-						bool flag2 = this.delimiterTextBox.Text == StringTable.ReadString(477);
-						if (flag2)
+						if (this.delimiterTextBox.Text == StringTable.ReadString(477))
 						{
 							result = '\t';
 						}
 						else
 						{
-							bool flag3 = this.delimiterTextBox.Text == StringTable.ReadString(488);
-							if (flag3)
+							if (this.delimiterTextBox.Text == StringTable.ReadString(488))
 							{
 								result = ' ';
 							}
@@ -87,15 +84,13 @@ namespace App
 			}
 			set
 			{
-				bool flag = value == '\t';
-				if (flag)
+				if (value == '\t')
 				{
 					this.delimiterTextBox.Text = StringTable.ReadString(477);
 				}
 				else
 				{
-					bool flag2 = value == ' ';
-					if (flag2)
+					if (value == ' ')
 					{
 						this.delimiterTextBox.Text = StringTable.ReadString(488);
 					}
@@ -111,8 +106,7 @@ namespace App
 		{
 			// An empty language code uses the built-in strings. Otherwise the labels are read from
 			// the language file.
-			bool flag = string.IsNullOrEmpty(ConversionForm.LanguageCode);
-			if (flag)
+			if (string.IsNullOrEmpty(ConversionForm.LanguageCode))
 			{
 				this.noDelimiterRadioButton.Text = LocalizedStrings.WizardDelimiterPageNoDelimiter;
 				this.enterDelimiterRadioButton.Text = LocalizedStrings.WizardDelimiterPageEnterDelimiter;
@@ -127,11 +121,10 @@ namespace App
 
 		private void EnterDelimiterRadioButton_CheckedChanged(object sender, System.EventArgs e)
 		{
-			bool @checked = this.enterDelimiterRadioButton.Checked;
-			if (@checked)
+			if (this.enterDelimiterRadioButton.Checked)
 			{
 				this.delimiterTextBox.Enabled = true;
-				bool focused = this.delimiterTextBox.Focus();
+				this.delimiterTextBox.Focus();
 				this.actionCallback(WizardAction.UseCustomDelimiter);
 			}
 			else
@@ -139,8 +132,7 @@ namespace App
 				this.delimiterTextBox.Enabled = false;
 				// This casts Parent, which the constructor sets to the wizard. A Basic program
 				// with a Pc2Sd source reports a separate no-delimiter action.
-				bool flag2 = ((this.Parent as WizardForm).Job.ProgramType == ProgramType.BasicProgramming && (this.Parent as WizardForm).Job.SourceType == SourceType.Pc2Sd);
-				if (flag2)
+				if ((this.Parent as WizardForm).Job.ProgramType == ProgramType.BasicProgramming && (this.Parent as WizardForm).Job.SourceType == SourceType.Pc2Sd)
 				{
 					this.actionCallback(WizardAction.NoDelimiterBasic);
 				}
@@ -155,11 +147,9 @@ namespace App
 		{
 			// Each printable key replaces the whole text rather than appending. A space becomes
 			// its token, and MaxLength is widened so the token fits.
-			bool flag = !char.IsControl(e.KeyChar);
-			if (flag)
+			if (!char.IsControl(e.KeyChar))
 			{
-				bool flag2 = e.KeyChar == ' ';
-				if (flag2)
+				if (e.KeyChar == ' ')
 				{
 					this.delimiterTextBox.MaxLength = 7;
 					this.delimiterTextBox.Text = StringTable.ReadString(488);
@@ -176,20 +166,17 @@ namespace App
 			{
 				// AcceptsTab routes Tab here instead of moving focus, so it can be shown as its
 				// token.
-				bool flag3 = e.KeyChar == '\t';
-				if (flag3)
+				if (e.KeyChar == '\t')
 				{
 					this.delimiterTextBox.MaxLength = 5;
 					this.delimiterTextBox.Text = StringTable.ReadString(477);
 					this.delimiterTextBox.SelectionStart = 5;
 				}
-				bool flag4 = e.KeyChar == '\b';
-				if (flag4)
+				if (e.KeyChar == '\b')
 				{
 					// Backspace clears the whole entry, token or character, and restores the
 					// one-character limit.
-					bool flag5 = this.delimiterTextBox.SelectionStart > 0;
-					if (flag5)
+					if (this.delimiterTextBox.SelectionStart > 0)
 					{
 						this.delimiterTextBox.Clear();
 						this.delimiterTextBox.MaxLength = 1;
@@ -200,11 +187,9 @@ namespace App
 
 		private void DelimiterTextBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			bool flag = e.KeyCode == System.Windows.Forms.Keys.Delete;
-			if (flag)
+			if (e.KeyCode == System.Windows.Forms.Keys.Delete)
 			{
-				bool flag2 = this.delimiterTextBox.SelectionStart < this.delimiterTextBox.Text.Length;
-				if (flag2)
+				if (this.delimiterTextBox.SelectionStart < this.delimiterTextBox.Text.Length)
 				{
 					this.delimiterTextBox.Clear();
 					this.delimiterTextBox.MaxLength = 1;
@@ -214,8 +199,7 @@ namespace App
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
