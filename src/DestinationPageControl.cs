@@ -22,7 +22,7 @@ namespace App
             this.InitializeComponent();
             // The Load handler casts Parent to WizardForm, so the parent must be set before the
             // page loads. The page stays hidden until the wizard shows it.
-            base.Parent = (Control) wizard;
+            base.Parent = wizard;
             this.Visible = false;
             this.ApplyLanguage();
         }
@@ -46,47 +46,47 @@ namespace App
             this.btnBrowse = new Button();
             this.txtOutputDir = new TextBox();
             base.SuspendLayout();
-            this.txtRamBase.Location = new Point(0x16, 0x8f);
+            this.txtRamBase.Location = new Point(22, 143);
             this.txtRamBase.MaxLength = 8;
             this.txtRamBase.Name = "txtRAMbase";
-            this.txtRamBase.Size = new Size(0x153, 0x15);
+            this.txtRamBase.Size = new Size(339, 21);
             this.txtRamBase.TabIndex = 13;
             this.lblInput.AutoSize = true;
-            this.lblInput.Location = new Point(0x13, 0x7f);
+            this.lblInput.Location = new Point(19, 127);
             this.lblInput.Name = "lblInput";
-            this.lblInput.Size = new Size(0x10e, 13);
+            this.lblInput.Size = new Size(270, 13);
             this.lblInput.TabIndex = 12;
             this.lblInput.Text = "Please specify a base address of RAM(hex.)";
             this.rbOutputNewLocation.AutoSize = true;
-            this.rbOutputNewLocation.Location = new Point(0x16, 0x29);
+            this.rbOutputNewLocation.Location = new Point(22, 41);
             this.rbOutputNewLocation.Name = "rbOutputNewLocation";
-            this.rbOutputNewLocation.Size = new Size(0x84, 0x11);
-            this.rbOutputNewLocation.TabIndex = 0x12;
+            this.rbOutputNewLocation.Size = new Size(132, 17);
+            this.rbOutputNewLocation.TabIndex = 18;
             this.rbOutputNewLocation.TabStop = true;
             this.rbOutputNewLocation.Text = "Save output file to new location:";
             this.rbOutputNewLocation.UseVisualStyleBackColor = true;
             this.rbOutputNewLocation.CheckedChanged += new EventHandler(this.rbOutputNewLocation_CheckedChanged);
             this.rbOutputDefaultLocation.AutoSize = true;
-            this.rbOutputDefaultLocation.Location = new Point(0x16, 0x11);
+            this.rbOutputDefaultLocation.Location = new Point(22, 17);
             this.rbOutputDefaultLocation.Name = "rbOutputDefaultLocation";
-            this.rbOutputDefaultLocation.Size = new Size(0xee, 0x11);
-            this.rbOutputDefaultLocation.TabIndex = 0x11;
+            this.rbOutputDefaultLocation.Size = new Size(238, 17);
+            this.rbOutputDefaultLocation.TabIndex = 17;
             this.rbOutputDefaultLocation.TabStop = true;
             this.rbOutputDefaultLocation.Text = "Use default save location for output file";
             this.rbOutputDefaultLocation.UseVisualStyleBackColor = true;
             this.btnBrowse.BackColor = Color.Transparent;
             this.btnBrowse.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.btnBrowse.Location = new Point(0x11e, 0x5b);
+            this.btnBrowse.Location = new Point(286, 91);
             this.btnBrowse.Name = "btnBrowse";
-            this.btnBrowse.Size = new Size(0x4b, 0x19);
-            this.btnBrowse.TabIndex = 0x10;
+            this.btnBrowse.Size = new Size(75, 25);
+            this.btnBrowse.TabIndex = 16;
             this.btnBrowse.Text = "&Browse...";
             this.btnBrowse.UseVisualStyleBackColor = false;
             this.btnBrowse.Click += new EventHandler(this.btnBrowse_Click);
             this.txtOutputDir.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
-            this.txtOutputDir.Location = new Point(0x29, 0x40);
+            this.txtOutputDir.Location = new Point(41, 64);
             this.txtOutputDir.Name = "txtOutputDir";
-            this.txtOutputDir.Size = new Size(0x140, 0x15);
+            this.txtOutputDir.Size = new Size(320, 21);
             this.txtOutputDir.TabIndex = 15;
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
@@ -99,7 +99,7 @@ namespace App
             base.Controls.Add(this.lblInput);
             base.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             base.Name = "WizardDestinationPage";
-            base.Size = new Size(380, 0x120);
+            base.Size = new Size(380, 288);
             base.Load += new EventHandler(this.DestinationPage_Load);
             base.ResumeLayout(false);
             base.PerformLayout();
@@ -135,7 +135,7 @@ namespace App
             }
         }
 
-        public string OutputText
+        public string RamBaseAddress
         {
             get
             {
@@ -167,10 +167,10 @@ namespace App
 
         private void DestinationPage_Load(object sender, EventArgs e)
         {
-            ConversionJob parameters = ((WizardForm) this.Parent).Job;
+            ConversionJob job = ((WizardForm) this.Parent).Job;
             // An empty path, or one equal to the default, selects the default option. A custom
             // path that matches the default is therefore shown as the default choice.
-            if (string.IsNullOrEmpty(parameters.OutputFile) || (((WizardForm) this.Parent).Job.OutputFile == ((WizardForm) this.Parent).Job.DefaultOutputFile))
+            if (string.IsNullOrEmpty(job.OutputFile) || job.OutputFile == job.DefaultOutputFile)
             {
                 this.rbOutputDefaultLocation.Checked = true;
                 // These are set here as well, because the CheckedChanged handler fires only if the
@@ -182,16 +182,16 @@ namespace App
             {
                 this.rbOutputNewLocation.Checked = true;
                 this.txtOutputDir.Enabled = true;
-                this.txtOutputDir.Text = ((WizardForm) this.Parent).Job.OutputFile;
+                this.txtOutputDir.Text = job.OutputFile;
                 this.btnBrowse.Enabled = true;
             }
             // The RAM base is asked for only with multi-input RAM sources of C or BASIC programs.
-            // Otherwise it is cleared, so OutputText returns an empty string.
-            if ((((WizardForm) this.Parent).Job.SourceType == SourceType.Pc2RamMultiInput) && ((((WizardForm) this.Parent).Job.ProgramType == ProgramType.CProgramming) || (((WizardForm) this.Parent).Job.ProgramType == ProgramType.BasicProgramming)))
+            // Otherwise it is cleared, so RamBaseAddress returns an empty string.
+            if (job.SourceType == SourceType.Pc2RamMultiInput && (job.ProgramType == ProgramType.CProgramming || job.ProgramType == ProgramType.BasicProgramming))
             {
                 this.lblInput.Visible = true;
                 this.txtRamBase.Enabled = true;
-                this.txtRamBase.Text = ((WizardForm) this.Parent).Job.RamBaseAddress;
+                this.txtRamBase.Text = job.RamBaseAddress;
                 this.txtRamBase.Visible = true;
             }
             else

@@ -135,7 +135,7 @@ namespace App
                 }
             }
             Job.OutputFile = destinationPage.CustomPath;
-            Job.RamBaseAddress = destinationPage.OutputText;
+            Job.RamBaseAddress = destinationPage.RamBaseAddress;
             for (int t = 0; t < Job.TableCount; t++)
             {
                 Job.Tables[t].FormatName = Document.Tables[t].FormatName;
