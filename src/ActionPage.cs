@@ -79,18 +79,18 @@ namespace App
             }
             else
             {
-                IniFile d = new IniFile(
+                IniFile languageFile = new IniFile(
                     ConversionForm.LanguageCode);
-                promptLabel.Text = d.ReadValue(
+                promptLabel.Text = languageFile.ReadValue(
                     StringTable.ReadString(503),
                     StringTable.ReadString(18939));
-                stopRadioButton.Text = d.ReadValue(
+                stopRadioButton.Text = languageFile.ReadValue(
                     StringTable.ReadString(503),
                     StringTable.ReadString(18986));
-                truncateRadioButton.Text = d.ReadValue(
+                truncateRadioButton.Text = languageFile.ReadValue(
                     StringTable.ReadString(503),
                     StringTable.ReadString(19047));
-                skipRecordRadioButton.Text = d.ReadValue(
+                skipRecordRadioButton.Text = languageFile.ReadValue(
                     StringTable.ReadString(503),
                     StringTable.ReadString(19112));
             }
@@ -99,8 +99,8 @@ namespace App
         private void ActionPage_Load(object sender, EventArgs e)
         {
             // The selection starts from the job's current action each time the page loads.
-            ConversionJob f = ((WizardForm)this.Parent).Job;
-            Action = f.ErrorHandling;
+            ConversionJob job = ((WizardForm)this.Parent).Job;
+            Action = job.ErrorHandling;
         }
 
         protected override void Dispose(bool disposing)

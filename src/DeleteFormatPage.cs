@@ -90,9 +90,9 @@ namespace App
             }
             else
             {
-                IniFile d = new IniFile(ConversionForm.LanguageCode);
-                promptLabel.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20933));
-                deleteButton.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20986));
+                IniFile languageFile = new IniFile(ConversionForm.LanguageCode);
+                promptLabel.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20933));
+                deleteButton.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20986));
             }
         }
     }

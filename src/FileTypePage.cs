@@ -184,14 +184,14 @@ namespace App
             }
             else
             {
-                IniFile d = new IniFile(ConversionForm.LanguageCode);
-                promptLabel.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20302));
-                lookupFileLabel.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20357));
-                forgeAgLookupRadio.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20414));
-                cLookupRadio.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20477));
-                basicLookupRadio.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20528));
-                transactionFileLabel.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20587));
-                basicTransactionRadio.Text = d.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20654));
+                IniFile languageFile = new IniFile(ConversionForm.LanguageCode);
+                promptLabel.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20302));
+                lookupFileLabel.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20357));
+                forgeAgLookupRadio.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20414));
+                cLookupRadio.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20477));
+                basicLookupRadio.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20528));
+                transactionFileLabel.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20587));
+                basicTransactionRadio.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(20654));
             }
         }
     }
