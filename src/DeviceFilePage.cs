@@ -5,9 +5,9 @@ namespace App
 {
     public partial class DeviceFilePage : UserControl
     {
-        ProgramType lastSelectedDeviceType;
-        int lastSelectedTotalDBFfiles;
-        int lastSelectedTotalItems;
+        ProgramType currentProgram;
+        int baselineIndex;
+        int selectedIndex;
 
         public DeviceFilePage(Form dialog)
         {
@@ -16,7 +16,7 @@ namespace App
             this.Parent = dialog;
             this.Visible = false;
 
-            lastSelectedTotalDBFfiles = -1;
+            baselineIndex = -1;
 
             // This must run after Parent is set because it tests the parent's type. Other parents
             // keep the designer image.
@@ -33,11 +33,11 @@ namespace App
         /// </summary>
         public bool IsSelectionModified
         {
-            get { return lastSelectedTotalDBFfiles != lastSelectedTotalItems; }
+            get { return baselineIndex != selectedIndex; }
             set
             {
                 if (!value)
-                    lastSelectedTotalDBFfiles = lastSelectedTotalItems;
+                    baselineIndex = selectedIndex;
             }
         }
 
@@ -49,8 +49,8 @@ namespace App
 
         public ProgramType CurrentProgram
         {
-            get { return lastSelectedDeviceType; }
-            set { lastSelectedDeviceType = value; }
+            get { return currentProgram; }
+            set { currentProgram = value; }
         }
 
         public string SelectedVersionText
@@ -60,7 +60,7 @@ namespace App
                 // Each case index must match the order in which ApplyProgramType adds the items
                 // for that type. An index with no case returns null, such as -1 when nothing is
                 // selected.
-                if (lastSelectedDeviceType == ProgramType.BasicProgramming)
+                if (currentProgram == ProgramType.BasicProgramming)
                 {
                     switch (dbfFileNameExisting.SelectedIndex)
                     {
@@ -76,7 +76,7 @@ namespace App
                             return StringTable.ReadString(1860);
                     }
                 }
-                else if (lastSelectedDeviceType == ProgramType.ForgeAG)
+                else if (currentProgram == ProgramType.ForgeAG)
                 {
                     switch (dbfFileNameExisting.SelectedIndex)
                     {
@@ -88,7 +88,7 @@ namespace App
                             return StringTable.ReadString(1883);
                     }
                 }
-                else if (lastSelectedDeviceType == ProgramType.CProgramming)
+                else if (currentProgram == ProgramType.CProgramming)
                 {
                     // This is the typed name, which the designer limits to 8 characters.
                     return dbfFileNameNew.Text;
@@ -111,24 +111,18 @@ namespace App
                 label1.Text = LocalizedStrings.WizardDeviceFileNamePageTitle;
             else
             {
-                IniFile file = new IniFile(ConversionForm.LanguageCode);
+                IniFile languageFile = new IniFile(ConversionForm.LanguageCode);
 
-                label1.Text = file.ReadValue(StringTable.ReadString(503), StringTable.ReadString(10640));
+                label1.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(10640));
             }
         }
 
         // Updates the controls depending on which program type has been selected.
-        public void ApplyProgramType(ProgramType deviceType)
+        public void ApplyProgramType(ProgramType programType)
         {
-            Point h;
-            IniFile fileHead;
-            IniFile fileDB;
-
-            Point lastDBFlocation = dbfFileNameExisting.Location;
-
             // Both controls are placed at the combo's current position, so whichever one is
             // visible appears in the same spot.
-            h = new Point(lastDBFlocation.X, dbfFileNameExisting.Location.Y);
+            Point location = dbfFileNameExisting.Location;
 
             // Every call starts with an empty list and both inputs hidden, so a type not handled
             // below shows neither.
@@ -142,13 +136,13 @@ namespace App
                 label2.Text = LocalizedStrings.WizardDeviceFileNamePageSelectDBF;
             else
             {
-                fileHead = new IniFile(ConversionForm.LanguageCode);
-                label2.Text = fileHead.ReadValue(StringTable.ReadString(503), StringTable.ReadString(1892));
+                IniFile languageFile = new IniFile(ConversionForm.LanguageCode);
+                label2.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(1892));
             }
 
-            if (deviceType == ProgramType.BasicProgramming)
+            if (programType == ProgramType.BasicProgramming)
             {
-                dbfFileNameExisting.Location = h;
+                dbfFileNameExisting.Location = location;
                 dbfFileNameExisting.Width = 50;
                 dbfFileNameExisting.Items.Add(StringTable.ReadString(1840));
                 dbfFileNameExisting.Items.Add(StringTable.ReadString(1845));
@@ -159,44 +153,42 @@ namespace App
                 dbfFileNameExisting.Visible = true;
             }
 
-            if (deviceType == ProgramType.ForgeAG)
+            if (programType == ProgramType.ForgeAG)
             {
-                dbfFileNameExisting.Location = h;
+                dbfFileNameExisting.Location = location;
                 dbfFileNameExisting.Width = 150;
                 PopulateVersions(3);
                 dbfFileNameExisting.Visible = true;
             }
-            if (deviceType == ProgramType.CProgramming)
+            if (programType == ProgramType.CProgramming)
             {
                 if (string.IsNullOrEmpty(ConversionForm.LanguageCode))
                     label2.Text = LocalizedStrings.WizardDeviceFileNamePageEnterDBF;
                 else
                 {
-                    fileDB = new IniFile(ConversionForm.LanguageCode);
-                    label2.Text = fileDB.ReadValue(StringTable.ReadString(503), StringTable.ReadString(1959));
+                    IniFile languageFile = new IniFile(ConversionForm.LanguageCode);
+                    label2.Text = languageFile.ReadValue(StringTable.ReadString(503), StringTable.ReadString(1959));
                 }
 
-                dbfFileNameNew.Location = h;
+                dbfFileNameNew.Location = location;
                 dbfFileNameNew.Visible = true;
             }
             
             // SelectedVersionText and CurrentProgram branch on this value, so it must match the
             // controls just set up.
-            lastSelectedDeviceType = deviceType;
+            currentProgram = programType;
         }
 
-        public void PopulateVersions(int totalDBF)
+        public void PopulateVersions(int count)
         {
-            int index;
-            
             // Only counts of 1 to 3 are handled. Any other count leaves both the list and the
             // baseline unchanged.
-            if (totalDBF > 0 && totalDBF <= 3)
+            if (count > 0 && count <= 3)
             {
                 dbfFileNameExisting.Items.Clear();
-                lastSelectedTotalDBFfiles = -1;
+                baselineIndex = -1;
 
-                for (index = 0; index < totalDBF; index++)
+                for (int index = 0; index < count; index++)
                 {
                     switch (index)
                     {
@@ -214,7 +206,7 @@ namespace App
 
                 // Setting SelectedIndex raises SelectedIndexChanged, which already stores the
                 // index. The chained assignment stores 0 either way.
-                lastSelectedTotalItems = dbfFileNameExisting.SelectedIndex = 0;
+                selectedIndex = dbfFileNameExisting.SelectedIndex = 0;
             }
         }
         
@@ -242,7 +234,7 @@ namespace App
         
         private void dbfFileNameExisting_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            lastSelectedTotalItems = dbfFileNameExisting.SelectedIndex;
+            selectedIndex = dbfFileNameExisting.SelectedIndex;
         }
     }
 }
