@@ -61,7 +61,7 @@ namespace App
             addFormatDialog.ShowInTaskbar = false;
 
             // Point the conversion form's mode handle to the dialog
-            (((Parent as WizardForm).Host as SessionHolder).Host as ConversionForm).ModeHandle = addFormatDialog.Handle;
+            ((Parent as WizardForm).Host.Host as ConversionForm).ModeHandle = addFormatDialog.Handle;
 
             // Show the modal dialog
             if (addFormatDialog.ShowDialog() == DialogResult.OK)
@@ -71,7 +71,7 @@ namespace App
             }
 
             // Restore the mode handle
-            (((Parent as WizardForm).Host as SessionHolder).Host as ConversionForm).ModeHandle = (Parent as WizardForm).Handle;
+            ((Parent as WizardForm).Host.Host as ConversionForm).ModeHandle = (Parent as WizardForm).Handle;
             addFormatDialog.Dispose();
         }
 

@@ -26,15 +26,12 @@ namespace App {
         /// </summary>
         private void ConversionTypePage_Load(object sender, 
                 EventArgs e) {
-            ConversionJob job;
-            SourceType source;
             // The constructor sets Parent to the wizard. Re-parenting this page onto anything
             // other than a WizardForm makes this cast throw.
-            job = ((WizardForm)Parent).Job;
-            source = job.SourceType;
+            ConversionJob job = ((WizardForm)Parent).Job;
             // There is no default case. Any other source leaves every option enabled and nothing
             // selected, exactly as the designer built them.
-            switch (source) {
+            switch (job.SourceType) {
                 case SourceType.Pc2RamMultiInput: {
                     // Enabled = true yields true, which is then assigned to Checked, so the job's
                     // option ends up both enabled and selected. Every case below follows this
@@ -123,9 +120,8 @@ namespace App {
                         WizardConversionPageSd2Pc;
                 return;
             }
-            IniFile ini;
             // Every text is read from the same section of the language file.
-            ini = new IniFile(ConversionForm.
+            IniFile ini = new IniFile(ConversionForm.
                     LanguageCode);
             titleLabel.Text = ini.ReadValue(
                     "EditConversionTypePageInputSource", "EditConversionTypePageNotEditable");
